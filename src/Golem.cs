@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class Golem : MonoBehaviour
+{
+    GameObject Player;
+    GameObject Tag;
+
+    bool IsPlayer = false;
+
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
+    void Update()
+    {
+        // Retries every frame until the tagged model exists. The flag outlives scene loads.
+        if (!IsPlayer)
+        {
+            Player = GameObject.FindGameObjectWithTag("GolemTag");
+
+            Player.GetComponent<SkinnedMeshRenderer>().enabled = true;
+            IsPlayer = true;
+        }
+    }
+}
