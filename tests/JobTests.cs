@@ -49,6 +49,7 @@ public class JobTests
         }
 
         Assert.InRange(times[0], 0.5, 2.02);
+        Assert.InRange(times.Count, 3, 14);
         Assert.All(times.Zip(times.Skip(1), (a, b) => b - a), gap => Assert.Equal(times[0], gap, 0.011));
         Assert.All(bombs(), b => Assert.Equal(spawner.transform.position, b.transform.position));
         Object.Destroy(spawner);
