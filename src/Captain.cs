@@ -18,6 +18,7 @@ public class Captain : MonoBehaviour
         if (!IsPlayer)
         {
             Player = GameObject.FindGameObjectWithTag("CaptainTag");
+            if (Player?.GetComponent<SkinnedMeshRenderer>() == null) return;
 
             Player.GetComponent<SkinnedMeshRenderer>().enabled = true;
             IsPlayer = true;

@@ -18,6 +18,7 @@ public class Goblin : MonoBehaviour
         if (!IsPlayer)
         {
             Player = GameObject.FindGameObjectWithTag("GoblinTag");
+            if (Player?.GetComponent<SkinnedMeshRenderer>() == null) return;
 
             Player.GetComponent<SkinnedMeshRenderer>().enabled = true;
             IsPlayer = true;

@@ -18,6 +18,7 @@ public class Golem : MonoBehaviour
         if (!IsPlayer)
         {
             Player = GameObject.FindGameObjectWithTag("GolemTag");
+            if (Player?.GetComponent<SkinnedMeshRenderer>() == null) return;
 
             Player.GetComponent<SkinnedMeshRenderer>().enabled = true;
             IsPlayer = true;

@@ -18,6 +18,7 @@ public class Knight : MonoBehaviour
         if (!IsPlayer)
         {
             Player = GameObject.FindGameObjectWithTag("KnightTag");
+            if (Player?.GetComponent<SkinnedMeshRenderer>() == null) return;
 
             Player.GetComponent<SkinnedMeshRenderer>().enabled = true;
             IsPlayer = true;

@@ -18,6 +18,7 @@ public class Ninja : MonoBehaviour
         if (!IsPlayer)
         {
             Player = GameObject.FindGameObjectWithTag("NinjaTag");
+            if (Player?.GetComponent<SkinnedMeshRenderer>() == null) return;
 
             Player.GetComponent<SkinnedMeshRenderer>().enabled = true;
             IsPlayer = true;

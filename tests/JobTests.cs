@@ -84,15 +84,19 @@ public class JobTests
     [InlineData(typeof(Samurai))]
     public void SelectorRetriesUntilItsModelExistsAndShowsItOnceAfterASceneLoad(System.Type selector)
     {
+        var log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
         var holder = new GameObject(selector.Name);
         holder.AddComponent(selector);
         Engine.Frame(0.02f);
+        new GameObject("Bare") { tag = selector.Name + "Tag" };
         Engine.Frame(0.02f);
         SceneManager.LoadScene("Game");
         var skin = new GameObject("Model") { tag = selector.Name + "Tag" }.AddComponent<SkinnedMeshRenderer>();
         skin.enabled = false;
         Engine.Frame(0.02f);
 
+        Assert.Empty(log.ToString());
         Assert.Contains(holder, Engine.Scene);
         Assert.True(skin.enabled);
         skin.enabled = false;

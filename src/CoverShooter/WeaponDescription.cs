@@ -8,19 +8,10 @@ namespace CoverShooter
     [System.Serializable]
     public struct WeaponDescription
     {
-        [Tooltip("Item shown in the right hand.")]
         public GameObject RightItem;
-
-        [Tooltip("Holster shown while the right item is put away.")]
         public GameObject RightHolster;
-
-        [Tooltip("Item shown in the left hand.")]
         public GameObject LeftItem;
-
-        [Tooltip("Holster shown while the left item is put away.")]
         public GameObject LeftHolster;
-
-        [Tooltip("Shield carried with the weapon.")]
         public GameObject Shield;
     }
 }

@@ -44,11 +44,7 @@ namespace UnityEngine
         internal static void Run(Action action)
         {
             try { action(); }
-            catch (Exception e)
-            {
-                e = e.InnerException ?? e;
-                Console.WriteLine($"{Time:0.00}s {e.GetType().Name} in {e.TargetSite?.DeclaringType}.{e.TargetSite?.Name}: {e.Message}");
-            }
+            catch (Exception e) { Console.WriteLine($"{Time:0.00}s {e.InnerException ?? e}"); }
         }
 
         internal static void Log(string what, GameObject g) => Console.WriteLine($"{Time:0.00}s {what} {g.name} at {g.transform.position}");
