@@ -11,7 +11,7 @@ public class Bomb : MonoBehaviour
     Rigidbody rb;
 
     float thrust = 0f;
-    float dumbseconds = 0f;
+    float delay = 0f;
 
     // Use this for initialization
     void Start()
@@ -20,7 +20,7 @@ public class Bomb : MonoBehaviour
 
         // Integer overloads: thrust is 50 to 124 and the delay is 1 or 2 seconds.
         thrust = Random.Range(50, 125);
-        dumbseconds = Random.Range(1, 3);
+        delay = Random.Range(1, 3);
 
         // Only push the bomb gets; it is applied once, here in Start.
         rb.AddForce(transform.forward * thrust);
@@ -30,7 +30,7 @@ public class Bomb : MonoBehaviour
 
     public IEnumerator Countdown()
     {
-        yield return new WaitForSeconds(dumbseconds);
+        yield return new WaitForSeconds(delay);
 
         shader1 = Shader.Find("Standard");
         shader2 = Shader.Find("Scanline Highlight/Diffuse");

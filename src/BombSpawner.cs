@@ -4,19 +4,19 @@ using UnityEngine;
 
 public class BombSpawner : MonoBehaviour
 {
-    float dumbseconds = 0f;
+    float delay = 0f;
 
     void Start()
     {
         // Float overload, drawn once, so every spawn interval is the same.
-        dumbseconds = Random.Range(0.5f, 2f);
+        delay = Random.Range(0.5f, 2f);
 
         StartCoroutine("Countdown");
     }
 
     IEnumerator Countdown()
     {
-        yield return new WaitForSeconds(dumbseconds);
+        yield return new WaitForSeconds(delay);
 
         Instantiate(Resources.Load("Bombs/Bomb"), transform.position, transform.rotation);
 
