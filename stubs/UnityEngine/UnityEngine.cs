@@ -8,7 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    // The host's side: the scene, the clock and the frame loop.
     public static class Engine
     {
         public static readonly List<GameObject> Scene = new();
