@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class Bomb : MonoBehaviour
 {
-    Shader shader2;
-    Shader shader1;
+    Shader highlightShader;
+    Shader standardShader;
     Renderer rend;
 
     Rigidbody rb;
@@ -32,29 +32,29 @@ public class Bomb : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
-        shader1 = Shader.Find("Standard");
-        shader2 = Shader.Find("Scanline Highlight/Diffuse");
+        standardShader = Shader.Find("Standard");
+        highlightShader = Shader.Find("Scanline Highlight/Diffuse");
         rend = GetComponent<Renderer>();
         // Five 0.2 s flashes with shrinking gaps of 1, 0.5, 0.25 and 0.1 s, 2.85 s in all.
-        rend.material.shader = shader2;
+        rend.material.shader = highlightShader;
         yield return new WaitForSeconds(0.2f);
-        rend.material.shader = shader1;
+        rend.material.shader = standardShader;
         yield return new WaitForSeconds(1);
-        rend.material.shader = shader2;
+        rend.material.shader = highlightShader;
         yield return new WaitForSeconds(0.2f);
-        rend.material.shader = shader1;
+        rend.material.shader = standardShader;
         yield return new WaitForSeconds(0.5f);
-        rend.material.shader = shader2;
+        rend.material.shader = highlightShader;
         yield return new WaitForSeconds(0.2f);
-        rend.material.shader = shader1;
+        rend.material.shader = standardShader;
         yield return new WaitForSeconds(0.25f);
-        rend.material.shader = shader2;
+        rend.material.shader = highlightShader;
         yield return new WaitForSeconds(0.2f);
-        rend.material.shader = shader1;
+        rend.material.shader = standardShader;
         yield return new WaitForSeconds(0.1f);
-        rend.material.shader = shader2;
+        rend.material.shader = highlightShader;
         yield return new WaitForSeconds(0.2f);
-        rend.material.shader = shader1;
+        rend.material.shader = standardShader;
 
         // The explosion spawns where the bomb lies.
         Instantiate(Resources.Load("Bombs/BombExplosion"), transform.position, transform.rotation);
